@@ -1,7 +1,7 @@
 // The start: builds the levels, loads the one that the first argument names (build index or name,
-// 0 by default), seeds Random with the second if given, then plays the engine's part from the
-// commands on standard input, one a line: wait S, key NAME, swipe X1 Y1 X2 Y2, click METHOD, show.
-// It ends at the end of input or when the game quits.
+// 0 by default), seeds Random with the second (1 by default, so that a run repeats), then plays
+// the engine's part from the commands on standard input, one a line: wait S, key NAME,
+// swipe X1 Y1 X2 Y2, click METHOD, show. It ends at the end of input or when the game quits.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -18,9 +18,7 @@ public static class Program {
 	public static void Main(string[] args) {
 		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 		Levels.Register();
-		if (args.Length > 1) {
-			Engine.Seed(int.Parse(args[1]));
-		}
+		Engine.Seed(args.Length > 1 ? int.Parse(args[1]) : 1);
 		Engine.Load(args.Length > 0 ? args[0] : "0");
 		string line;
 		while (!Engine.Quit && (line = Console.ReadLine()) != null) {

@@ -130,7 +130,7 @@ public class GameManager : MonoBehaviour
 				seg.SetActive (true);
 				// The new segment starts on top of the current tail and separates from it when the
 				// tail next moves. If all 500 pooled segments are active, nothing is added.
-				seg.transform.position = SnakeBody [SnakeBody.Count-1].transform.position;
+				seg.transform.position = SnakeBody [SnakeBody.Count-2].transform.position;
 				return;
 			}
 		}

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using UnityEngine;
+using UnityEngine.UI;
 using StandIn;
 using Xunit;
 
@@ -26,6 +27,10 @@ public abstract class Play : IDisposable {
 
 	protected static Vector2 At(string name) {
 		return Engine.Find(name).transform.position;
+	}
+
+	protected static string Label(string name) {
+		return Engine.Find(name).GetComponent<Text>().text;
 	}
 
 	public void Dispose() {
