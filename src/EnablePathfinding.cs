@@ -30,7 +30,7 @@ public class EnablePathfinding : MonoBehaviour {
 		body = gameObject.GetComponent<EnableSnake>().myBody;
 		
 		if(currentPath.Count > 0){
-			foreach(GameObject g in currentPath){
+			foreach(GameObject g in currentPath.ToArray()){
 				if(g.activeSelf){
 					Search(gameObject.GetComponent<EnableSnake>().myBody[0], currentTarget);
 				}
@@ -67,14 +67,15 @@ public class EnablePathfinding : MonoBehaviour {
 	
 	/// <summary>
 	/// Greedy walk: each pass moves to a free neighbour that is closer in straight-line distance to
-	/// End. On a dead end it steps back to currentParent, which remembers only one step. New tiles
-	/// are appended, and earlier entries in currentPath stay.
+	/// End. On a dead end it steps back to currentParent, which remembers only one step, and a
+	/// second dead end there ends the walk. currentPath is planned anew from Start.
 	/// </summary>
 	public void Search(GameObject Start, GameObject End){
 		GameObject currentTile = Start;
 		List<GameObject> closedTiles = new List<GameObject>();
 		List<GameObject> openTiles = new List<GameObject>();
 	
+		currentPath.Clear();
 		currentPath.Add(currentTile);
 		
 		do{
@@ -112,6 +113,8 @@ public class EnablePathfinding : MonoBehaviour {
 			}
 			
 			if(foundNewPath == false){
+				if(currentTile == currentParent){
+					break;}
 				openTiles.Remove(currentTile);
 				closedTiles.Add(currentTile);
 				currentTile = currentParent;

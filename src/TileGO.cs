@@ -16,19 +16,18 @@ public class TileGO : MonoBehaviour {
 	
 	/// <summary>
 	/// Fills myNeighbors in the fixed order left, right, up, down, and EnableSnake indexes 0..3 by
-	/// that order. Where a step would leave the list, the tile itself stands in. Left and right
-	/// test only the list ends, so a tile at a row start gets the previous row's last tile as its
-	/// left neighbour.
+	/// that order. Where a step would leave the grid, the tile itself stands in: at the ends of
+	/// a row for left and right, at the first and last rows for down and up.
 	/// </summary>
 	public void findNeighbors(){
 		
-		if(myIndex > 0){
+		if(myIndex % GridObjects.GridSize > 0){
 			myNeighbors.Add(GridObjects.Grid[myIndex -1]); // left
 		} else{
 			myNeighbors.Add(GridObjects.Grid[myIndex]);
 		}
 		
-		if(myIndex < GridObjects.Grid.Count - 1){
+		if(myIndex % GridObjects.GridSize < GridObjects.GridSize - 1){
 			myNeighbors.Add(GridObjects.Grid[myIndex +1]); // right
 		}else{
 			myNeighbors.Add(GridObjects.Grid[myIndex]);
