@@ -43,6 +43,7 @@ public class LegitAStar : MonoBehaviour {
 		
 		Parent = new tileInPath();
 		Parent.myPosition = gameObject.transform.position;
+		Parent.CalcF(target, headPos);
 		adjacendtTiles(Parent);
 	}
 	

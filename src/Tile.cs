@@ -74,12 +74,11 @@ public class Tile {
 	/// </summary>
 	public int FindScore(Vector2 target, Vector2 head)
 	{
-		// The x and y differences are added before taking the absolute value, so opposite offsets
-		// cancel: a tile at (1,-1) from the head gives 0.
-		float dx = Mathf.Abs(tilePosition.x - head.x + (tilePosition.y - head.y));
+		// Each distance is the sum of the absolute x and y differences: (1,-1) from the head gives 2.
+		float dx = Mathf.Abs(tilePosition.x - head.x) + Mathf.Abs(tilePosition.y - head.y);
 		int _distanceFH = Mathf.FloorToInt (dx);
 		
-		float dt = Mathf.Abs (tilePosition.x - target.x + (tilePosition.y - target.y));
+		float dt = Mathf.Abs (tilePosition.x - target.x) + Mathf.Abs (tilePosition.y - target.y);
 		int _distanceFT = Mathf.FloorToInt (dt);
 		
 		int _h = _distanceFH + _distanceFT;
