@@ -67,11 +67,12 @@ public class EnablePathfinding : MonoBehaviour {
 	
 	/// <summary>
 	/// Greedy walk: each pass moves to a free neighbour that is closer in straight-line distance to
-	/// End. On a dead end it steps back to currentParent, which remembers only one step, and a
-	/// second dead end there ends the walk. currentPath is planned anew from Start.
+	/// End. On a dead end it steps back to currentParent, which remembers only one step and is
+	/// Start at first, and a dead end there ends the walk. currentPath is planned anew from Start.
 	/// </summary>
 	public void Search(GameObject Start, GameObject End){
 		GameObject currentTile = Start;
+		currentParent = Start;
 		List<GameObject> closedTiles = new List<GameObject>();
 		List<GameObject> openTiles = new List<GameObject>();
 	

@@ -19,6 +19,7 @@ public class EnableSnake : MonoBehaviour {
 	
 	private enum direction {up, left, down, right};
 	private direction currentDir;
+	private direction lastDir;
 	private bool SnakeAlive = true;
 	
 	// Use this for initialization
@@ -56,16 +57,16 @@ public class EnableSnake : MonoBehaviour {
 	
 	void InputController(){
 		
-		// Turns are allowed only across the current axis, so the head never reverses onto its
-		// neck.
-		if(currentDir == direction.left || currentDir == direction.right){
+		// Turns are allowed only across the axis of the last move, so the head never reverses onto
+		// its neck.
+		if(lastDir == direction.left || lastDir == direction.right){
 			if(Input.GetKeyDown(KeyCode.UpArrow)){
 				currentDir = direction.up;
 			}
 			if(Input.GetKeyDown(KeyCode.DownArrow)){
 				currentDir = direction.down;
 			}
-		}else if(currentDir == direction.up || currentDir == direction.down){
+		}else if(lastDir == direction.up || lastDir == direction.down){
 			if(Input.GetKeyDown(KeyCode.LeftArrow)){
 				currentDir = direction.left;
 			}
@@ -92,6 +93,7 @@ public class EnableSnake : MonoBehaviour {
 	}
 	
 	void SnakeMove(direction dir){
+		lastDir = dir;
 		
 		switch(dir){
 			

@@ -12,6 +12,7 @@ public class GameBrain : MonoBehaviour {
 	
 	
 	void Awake(){
+		Grid.Clear();
 		for(int i = 0; i < gridHeight; i++){
 			for(int j = 0; j < gridWidth; j++){
 				// Centres sit at half-unit offsets with index = i*gridWidth + j; for example,

@@ -160,6 +160,7 @@ public class GameManager : MonoBehaviour
 		}
 
 
+		segment.renderer.material.color = before;
 		gameObject.renderer.material.color = headColor;
 	}
 
@@ -364,10 +365,12 @@ public class GameManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The death sound plays at once; the score panel appears two seconds later.
+	/// The death sound plays at once; the score panel appears two seconds later. Only the first
+	/// call of a game does this.
 	/// </summary>
 	private IEnumerator EndGame()
 	{
+		if (endGame) yield break;
 		AudioSource.PlayClipAtPoint (DeathSound, Camera.main.transform.position, 0.1f);
 		endGame = true;
 		CancelInvoke ("SnakeStep");
@@ -402,6 +405,7 @@ public class GameManager : MonoBehaviour
 
 	public void RestartScene ()
 	{
+		Time.timeScale = 1f;
 		string currentScene = Application.loadedLevelName;
 		Application.LoadLevel (currentScene);
 	}

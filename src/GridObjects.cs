@@ -10,6 +10,8 @@ public class GridObjects : MonoBehaviour {
 	
 	// Use this for initialization
 	void Awake () {
+		Grid.Clear();
+		AllFood.Clear();
 		
 		for(int x = 0; x < GridSize; x++){
 			for(int y = 0; y < GridSize; y++){

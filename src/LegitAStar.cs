@@ -73,9 +73,9 @@ public class LegitAStar : MonoBehaviour {
 			StartCoroutine("move");
 		}else{
 			moving = false;
-			beginNewPath();
 			// The int overload gives -10..9 on each axis.
 			target = new Vector2(Random.Range(-10,10),Random.Range(-10,10));
+			beginNewPath();
 		}
 	}
 	
@@ -116,7 +116,7 @@ public class LegitAStar : MonoBehaviour {
 			switch(i){
 				case 1:
 					direction = new Vector2(parent.position.x - 1, parent.position.y);
-					if (closedTiles.Contains(step)) continue;
+					if (closedTiles.Exists(t => t.myPosition == direction)) continue;
 					step.myPosition = direction;
 					step.myParent = parent;
 					step.CalcF(target, headPos);
@@ -124,7 +124,7 @@ public class LegitAStar : MonoBehaviour {
 					break;
 				case 2: 
 					direction = new Vector2(parent.position.x +1, parent.position.y);
-					if (closedTiles.Contains(step)) continue;
+					if (closedTiles.Exists(t => t.myPosition == direction)) continue;
 					step.myPosition = direction;
 					step.myParent = parent;
 					step.CalcF(target, headPos);
@@ -132,7 +132,7 @@ public class LegitAStar : MonoBehaviour {
 					break;
 				case 3:
 					direction = new Vector2(parent.position.x, parent.position.y +1);
-					if (closedTiles.Contains(step)) continue;
+					if (closedTiles.Exists(t => t.myPosition == direction)) continue;
 					step.myPosition = direction;
 					step.myParent = parent;
 					step.CalcF(target, headPos);
@@ -140,7 +140,7 @@ public class LegitAStar : MonoBehaviour {
 					break;
 				case 4:
 					direction = new Vector2(parent.position.x, parent.position.y -1);
-					if (closedTiles.Contains(step)) continue;
+					if (closedTiles.Exists(t => t.myPosition == direction)) continue;
 					step.myPosition = direction;
 					step.myParent = parent;
 					step.CalcF(target, headPos);

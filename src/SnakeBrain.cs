@@ -91,8 +91,8 @@ public class SnakeBrain : MonoBehaviour {
 		switch(moveDirection){
 			case Move.Up:
 				// Centres sit at n + 0.5, so the head stops on the outer rows: at y 19.5 it can't
-				// go up, and at y 0.5 it can't go down.
-				if(Grid[snakeHead].transform.position.y < GridHeight - 1){
+				// go up, and at y 0.5 it can't go down. Its neck blocks it as the edge does.
+				if(Grid[snakeHead].transform.position.y < GridHeight - 1 && Grid[snakeHead + GridWidth] != SnakeTiles[1]){
 					snakeHead = (snakeHead + GridWidth);
 					changeTile(Grid[snakeHead]);
 					SnakeTiles.Insert(0,Grid[snakeHead]);
@@ -103,7 +103,7 @@ public class SnakeBrain : MonoBehaviour {
 				}
 			break;
 			case Move.Down:
-				if(Grid[snakeHead].transform.position.y > 1){
+				if(Grid[snakeHead].transform.position.y > 1 && Grid[snakeHead - GridWidth] != SnakeTiles[1]){
 					snakeHead = (snakeHead - GridWidth);
 					changeTile(Grid[snakeHead]);
 					SnakeTiles.Insert(0,Grid[snakeHead]);
@@ -115,7 +115,7 @@ public class SnakeBrain : MonoBehaviour {
 				}
 			break;
 			case Move.Left:
-				if(Grid[snakeHead].transform.position.x > 1){
+				if(Grid[snakeHead].transform.position.x > 1 && Grid[snakeHead - 1] != SnakeTiles[1]){
 					snakeHead -= 1;
 					changeTile(Grid[snakeHead]);
 					SnakeTiles.Insert(0, Grid[snakeHead]);
@@ -126,7 +126,7 @@ public class SnakeBrain : MonoBehaviour {
 				}
 			break;
 			case Move.Right:
-				if(Grid[snakeHead].transform.position.x < GridWidth - 1){
+				if(Grid[snakeHead].transform.position.x < GridWidth - 1 && Grid[snakeHead + 1] != SnakeTiles[1]){
 				snakeHead += 1;
 					changeTile(Grid[snakeHead]);
 					SnakeTiles.Insert(0,Grid[snakeHead]);

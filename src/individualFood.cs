@@ -8,15 +8,15 @@ public class individualFood : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Runs every physics step while something overlaps, and the message to ScriptBox is sent
-	/// before the position check, on every such step.
+	/// Runs every physics step while something overlaps; the message to ScriptBox is sent only
+	/// when the food is eaten.
 	/// </summary>
 	void OnTriggerStay2D (Collider2D other) {
-		ScriptBox.SendMessage("SnakeAteFood",SendMessageOptions.RequireReceiver);
 		// Eating counts only when the collider sits exactly on the food's cell, not on a partial
 		// overlap.
 		if((Vector2)other.gameObject.transform.position == (Vector2)this.gameObject.transform.position) {
 			Debug.Log("saw trigger enter");
+		ScriptBox.SendMessage("SnakeAteFood",SendMessageOptions.RequireReceiver);
 		// The food jumps to a random cell from 0 to 19 on each axis, since the integer
 		// Random.Range excludes its upper bound.
 		transform.position = new Vector2(Random.Range(0, 20), Random.Range(0, 20));

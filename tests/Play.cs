@@ -15,9 +15,6 @@ public abstract class Play : IDisposable {
 		Console.SetError(log);
 		Levels.Register();
 		Engine.Reset();
-		GridObjects.Grid.Clear();
-		GridObjects.AllFood.Clear();
-		GameBrain.Grid.Clear();
 	}
 
 	protected static void Load(string level, int seed) {
@@ -27,6 +24,10 @@ public abstract class Play : IDisposable {
 
 	protected static Vector2 At(string name) {
 		return Engine.Find(name).transform.position;
+	}
+
+	protected int Count(string text) {
+		return log.ToString().Split(text).Length - 1;
 	}
 
 	protected static string Label(string name) {

@@ -19,12 +19,22 @@ public class PrototypeTests : Play {
 		Engine.Run(3.4f);
 		Assert.Equal(5, Tiles(Color.green).Length);
 		Assert.Contains(new Vector2(19.5f, 11.5f), Tiles(Color.green));
+		for (int step = 0; step < 40; step++) {
+			Engine.Run(0.2f);
+			Assert.True(Tiles(Color.green).Length >= 4);
+		}
 		Assert.Empty(Engine.Exceptions);
+		Engine.Load("Brain");
+		Assert.Equal(400, GameBrain.Grid.Count);
 	}
 
 	[Fact]
 	public void TheWalkerWalksItsPathToTheTargetACellASecondThenPicksAnother() {
 		Load("LegitAStar", 1);
+		LegitAStar walker = Engine.Find("LegitAStar").GetComponent<LegitAStar>();
+		Engine.Frame();
+		Engine.Frame();
+		Assert.DoesNotContain(walker.openTiles, t => walker.closedTiles.Exists(c => c.myPosition == t.myPosition));
 		Engine.Run(1.5f);
 		Assert.Equal(new Vector2(11, 12), At("LegitAStar"));
 		Engine.Run(1);
@@ -32,7 +42,7 @@ public class PrototypeTests : Play {
 		Engine.Run(2);
 		Assert.Equal(new Vector2(10, 10), At("LegitAStar"));
 		Engine.Run(1);
-		object target = typeof(LegitAStar).GetField("target", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Engine.Find("LegitAStar").GetComponent<LegitAStar>());
+		object target = typeof(LegitAStar).GetField("target", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(walker);
 		Assert.NotEqual(new Vector2(10, 10), (Vector2)target);
 	}
 

@@ -54,6 +54,10 @@ public class SurvivalTests : Play {
 		Assert.Equal(6, Game.SnakeBody.Count);
 		Assert.Equal(Game.SnakeBody[4].transform.position, Game.SnakeBody[5].transform.position);
 		Assert.NotEqual(new Vector2(11, 13), At("Food"));
+		Vector2 body = Game.SnakeBody[2].transform.position;
+		Engine.Find("Food").transform.position = new Vector2(body.x + 0.5f, body.y);
+		Engine.Run(0.05f);
+		Assert.Equal(1, Count("SnakeAteFood"));
 	}
 
 	[Fact]
@@ -101,10 +105,13 @@ public class SurvivalTests : Play {
 		Engine.Run(3.5f);
 		Assert.Equal("SCORE: 5", Label("ThisScore"));
 		Assert.Equal("HIGHSCORE: 5", Label("HighScore"));
-		Assert.Contains("KongregateAPI.SubmitData HighScore 5", log.ToString());
+		Assert.Equal(1, Count("KongregateAPI.SubmitData HighScore 5"));
+		Engine.Click("PauseMenu");
 		Engine.Click("RestartScene");
 		Engine.Frame();
 		Assert.Equal(new Vector2(11, 12), At("SnakeHead"));
+		Engine.Run(0.15f);
+		Assert.Equal(new Vector2(11, 13), At("SnakeHead"));
 		Assert.Null(Engine.Find("EndGamePanel"));
 		Engine.Click("PauseMenu");
 		Engine.Click("GoToMain");

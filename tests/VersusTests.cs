@@ -26,6 +26,8 @@ public class VersusTests : Play {
 		Assert.Equal(new Vector2(start.x, start.y + 1), (Vector2)body[0].transform.position);
 		Assert.Equal(Color.green, body[1].renderer.material.color);
 		Engine.PressKey(KeyCode.RightArrow);
+		Engine.Frame();
+		Engine.PressKey(KeyCode.DownArrow);
 		Engine.Run(0.25f);
 		Assert.Equal(new Vector2(start.x + 1, start.y + 1), (Vector2)body[0].transform.position);
 		Engine.Run(8);
@@ -33,6 +35,9 @@ public class VersusTests : Play {
 		Assert.Contains("snake dead", log.ToString());
 		Vector2 other = Snake("Enemy Snake").myBody[0].transform.position;
 		Assert.Equal(29, other.y);
+		Engine.Load("0");
+		Engine.Load("1");
+		Assert.Equal(900, GridObjects.Grid.Count);
 	}
 
 	[Fact]
@@ -82,5 +87,8 @@ public class VersusTests : Play {
 		}
 		Assert.True(Task.Run(() => seeker.Search(TileAt(10, 11), TileAt(10, 3))).Wait(5000));
 		Assert.Equal(new[] { TileAt(10, 11), TileAt(10, 10), TileAt(10, 9) }, seeker.currentPath);
+		seeker = new GameObject("Seeker").AddComponent<EnablePathfinding>();
+		seeker.Search(TileAt(10, 12), TileAt(10, 3));
+		Assert.Equal(new[] { TileAt(10, 12) }, seeker.currentPath);
 	}
 }
