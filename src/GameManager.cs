@@ -24,7 +24,7 @@ public class GameManager : MonoBehaviour
 	public Text HighScore;
 	public Text ThisScore;
 	public GameObject SnakeSegment;
-	private GameObject newSgement;
+	private GameObject newSegment;
 	private Vector2 currentFoodPos;
 
 	public static Vector2 SnakeHeadPos;
@@ -126,7 +126,7 @@ public class GameManager : MonoBehaviour
 			if (seg.activeSelf == false) {
 				Debug.Log("checking for open segs");
 				SnakeBody.Add (seg);
-				newSgement = seg;
+				newSegment = seg;
 				seg.SetActive (true);
 				// The new segment starts on top of the current tail and separates from it when the
 				// tail next moves. If all 500 pooled segments are active, nothing is added.

@@ -44,7 +44,7 @@ public class LegitAStar : MonoBehaviour {
 		Parent = new tileInPath();
 		Parent.myPosition = gameObject.transform.position;
 		Parent.CalcF(target, headPos);
-		adjacendtTiles(Parent);
+		adjacentTiles(Parent);
 	}
 	
 	// Update is called once per frame
@@ -99,11 +99,11 @@ public class LegitAStar : MonoBehaviour {
 		path.Add(Parent.myPosition);
 		
 		if(Parent.myPosition != target){
-			adjacendtTiles(Parent);
+			adjacentTiles(Parent);
 		}		
 	}
 	
-	public List<tileInPath> adjacendtTiles(tileInPath parent){
+	public List<tileInPath> adjacentTiles(tileInPath parent){
 		Debug.Log("parent pos = " + Parent.myPosition);
 		Debug.Log("yes sirr");
 		openTiles = new List<tileInPath>();

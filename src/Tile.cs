@@ -75,15 +75,14 @@ public class Tile {
 	public int FindScore(Vector2 target, Vector2 head)
 	{
 		// Each distance is the sum of the absolute x and y differences: (1,-1) from the head gives 2.
-		float dx = Mathf.Abs(tilePosition.x - head.x) + Mathf.Abs(tilePosition.y - head.y);
-		int _distanceFH = Mathf.FloorToInt (dx);
+		float headDistance = Mathf.Abs(tilePosition.x - head.x) + Mathf.Abs(tilePosition.y - head.y);
+		int fromHead = Mathf.FloorToInt (headDistance);
 		
-		float dt = Mathf.Abs (tilePosition.x - target.x) + Mathf.Abs (tilePosition.y - target.y);
-		int _distanceFT = Mathf.FloorToInt (dt);
+		float targetDistance = Mathf.Abs (tilePosition.x - target.x) + Mathf.Abs (tilePosition.y - target.y);
+		int fromTarget = Mathf.FloorToInt (targetDistance);
 		
-		int _h = _distanceFH + _distanceFT;
-		myScore = _h;
-		return _h;
+		myScore = fromHead + fromTarget;
+		return myScore;
 	}
 	
 }

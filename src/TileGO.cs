@@ -48,8 +48,7 @@ public class TileGO : MonoBehaviour {
 	}
 	
 	public List<GameObject> returnNeighbors (GameObject currentTile){
-		List<GameObject> n = currentTile.GetComponent<TileGO>().myNeighbors;
-		return n;
+		return currentTile.GetComponent<TileGO>().myNeighbors;
 	}
 	
 	/// <summary>

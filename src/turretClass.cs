@@ -70,8 +70,8 @@ public class turretClass : MonoBehaviour {
 	void FindTarget () {
 		switch (myType) {
 		case Type.tracker:
-			Vector2 fireSpot2 = new Vector2 (PlayerHead.transform.position.x + Random.Range(-3, 3), PlayerHead.transform.position.y + Random.Range(-3, 3));
-			StartCoroutine("moveCrossHair", fireSpot2);
+			Vector2 fireSpot = new Vector2 (PlayerHead.transform.position.x + Random.Range(-3, 3), PlayerHead.transform.position.y + Random.Range(-3, 3));
+			StartCoroutine("moveCrossHair", fireSpot);
 			break;
 		case Type.random:
 			randomMove ();
@@ -168,15 +168,15 @@ public class turretClass : MonoBehaviour {
 						} else if (myType == Type.wall) {
 					// The laser is a vector relative to the turret, which is why the line
 					// positions below start at zero.
-					Vector2 oor = (endLazer - WallSpot);
-			Debug.DrawRay(transform.position, oor);
-					RaycastHit2D whatRay = Physics2D.Raycast (transform.position, oor, oor.magnitude);
-					if (whatRay.collider != null && whatRay.collider.gameObject.tag == "Snake") {
+					Vector2 lazer = (endLazer - WallSpot);
+			Debug.DrawRay(transform.position, lazer);
+					RaycastHit2D hit = Physics2D.Raycast (transform.position, lazer, lazer.magnitude);
+					if (hit.collider != null && hit.collider.gameObject.tag == "Snake") {
 						Debug.Log("saw snake");
-						PlayerHead.SendMessage("HurtSnake", whatRay.collider.gameObject, SendMessageOptions.RequireReceiver);
+						PlayerHead.SendMessage("HurtSnake", hit.collider.gameObject, SendMessageOptions.RequireReceiver);
 				}
 					line.SetPosition (0, Vector2.zero);
-					line.SetPosition (1, oor);
+					line.SetPosition (1, lazer);
 
 					if(!line.enabled)
 					{
@@ -186,11 +186,10 @@ public class turretClass : MonoBehaviour {
 						} else if (myType == Type.spinner) {
 								// Turns one degree per fixed step, sweeping a beam two units long.
 								gameObject.transform.Rotate(Vector3.forward);
-								Vector2 ray = (transform.up * 2);
 						Debug.DrawRay(transform.position, transform.up);
-						RaycastHit2D whatRay2 = Physics2D.Raycast(transform.position, transform.up, 2);
-						if (whatRay2.collider != null && whatRay2.collider.gameObject.tag == "Snake") {
-							PlayerHead.SendMessage("HurtSnake", whatRay2.collider.gameObject, SendMessageOptions.RequireReceiver);
+						RaycastHit2D hit = Physics2D.Raycast(transform.position, transform.up, 2);
+						if (hit.collider != null && hit.collider.gameObject.tag == "Snake") {
+							PlayerHead.SendMessage("HurtSnake", hit.collider.gameObject, SendMessageOptions.RequireReceiver);
 						}
 						line.SetPosition (0, Vector2.zero);
 								line.SetPosition (1,  Vector2.up *2);
